@@ -9,10 +9,7 @@ namespace Weanime
         public App()
         {
 
-            ContentPage helloPopUp = new ContentPage();
-
-
-            // The BindingContext set here is inherited by every child page, so all three tabs bind
+            // The BindingContext set here is inherited by every child page, so all four tabs bind
             // to this one WeatherViewModel.
             TabbedPage page = new TabbedPage
             {
@@ -28,6 +25,7 @@ namespace Weanime
             page.Children.Add(new WeatherNowPage());
             page.Children.Add(new WeatherByHourlyPage());
             page.Children.Add(new WeatherListPage());
+            page.Children.Add(new WeatherMapPage());
               
             // The NavigationPage wrapper supplies the blue bar with the white title above the
             // tabs.
@@ -36,7 +34,7 @@ namespace Weanime
                 BarTextColor = Color.White };
 
 
-            helloPopUp.DisplayAlert("Welcome to WeAnime!","Press on WeAnime button to get weather!", "Okie Dokie");
+            MainPage.DisplayAlert("Welcome to WeAnime!","Press on WeAnime button to get weather!", "Okie Dokie");
 
         }
 

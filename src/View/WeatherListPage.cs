@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Weanime.Data;
-using Weanime.Viewmodel;
+using Weanime.ViewModels;
 using Weanime.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
