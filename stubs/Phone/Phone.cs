@@ -54,7 +54,7 @@ namespace Weanime.Stubs
             {
                 switch (words[0])
                 {
-                    case "tab": Tabs.CurrentPage = Tabs.Children[int.Parse(argument) - 1]; break;
+                    case "tab": (Tabs ?? throw new ArgumentException("no tabs on this page")).CurrentPage = Tabs.Children[int.Parse(argument) - 1]; break;
                     case "type": Find<Entry>().Text = argument; break;
                     case "gps": Find<Switch>().IsToggled = argument == "on"; break;
                     case "press": ((IButtonController)Find<Button>()).SendClicked(); break;
