@@ -22,7 +22,7 @@ namespace Weanime.Model
         public string DateNow { get; set; }
 
         public string DisplayIcon => $"http://openweathermap.org/img/w/{Weather[0].Icon}.png";
-        public string DisplayTemp => $"Temp: {MainWeather.Temp:0}°F {Weather[0].Description}";
+        public string DisplayTemp => $"Temp: {listTemp} {Weather[0].Description}";
         public string DisplayDate => DateTimeOffset.FromUnixTimeSeconds(Dt).LocalDateTime.ToString("g");
         public string listTemp => $"{MainWeather.Temp:0}°F";
 

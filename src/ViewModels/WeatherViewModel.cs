@@ -62,7 +62,7 @@ namespace Weanime.ViewModels
                     weather = await service.GetWeather(Location?.Trim());
                 }
                 var description = weather.Weather[0].Description;
-                Temp = $"Temp: {weather.MainWeather.Temp:0}°F";
+                Temp = "Temp: " + weather.listTemp;
                 Condition = $"{weather.Name}: {description}";
                 Picture = pictures.FirstOrDefault(p => description.Contains(p.keyword)).picture ?? "Images/Clear.png";
                 weather.DateNow = DateTime.Now.ToString("t");
