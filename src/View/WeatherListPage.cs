@@ -26,7 +26,7 @@ namespace Weanime.View
             List.ItemSelected += (sender, e) =>
             {
                 if (e.SelectedItem != null)
-                    ((ListView)sender).SelectedItem = false;
+                    ((ListView)sender).SelectedItem = null;
             };
         }
 
@@ -50,8 +50,8 @@ namespace Weanime.View
 
 
             // Checks run in order, so a description containing several keywords gets the first
-            // match. If nothing matches, picture keeps the value from the previous tap, or null on
-            // the first tap.
+            // match. If nothing matches, the page gets the app's default background.
+            picture = "Images/Clear.png";
             if (tappedRoot.Weather[0].Description.Contains("rain"))
             {
                 picture = "Images/Crying.png";
