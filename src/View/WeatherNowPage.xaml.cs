@@ -1,17 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace Weanime.View {
-    using Xamarin.Forms;
-    
-    
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class WeatherNowPage : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class WeatherNowPage : ContentPage {
         
         /// <summary>
         /// Sets the iOS tab icon and shrinks both labels to 14, overriding the XAML sizes of 18 and
         /// 20.
         /// </summary>
         public WeatherNowPage() {
-            this.InitializeComponent();
-			if(Device.RuntimePlatform == "iOS")
+            InitializeComponent();
+			if(Device.RuntimePlatform == Device.iOS)
 			{ 
 			Icon = new FileImageSource { File = "tab1.png" };
 				// temp and condition exist only after InitializeComponent; touching them earlier
@@ -19,7 +19,7 @@ namespace Weanime.View {
 				temp.FontSize = 14; 
 				condition.FontSize = 14;
 			} 
-			if (Device.RuntimePlatform == "Android") 
+			if (Device.RuntimePlatform == Device.Android) 
 			{
 				temp.FontSize = 14; 
 				condition.FontSize = 14;
