@@ -14,11 +14,10 @@ namespace Weanime.View
         WeatherService service = new WeatherService();
         public WeatherMapPage()
         {
-            Map map = new Map();
             InitializeComponent();
 
             // Centred on the fixed coordinates, with a radius of 0.3 miles.
-            Map map2 = new Map 
+            Map map = new Map 
             (
                 MapSpan.FromCenterAndRadius
                 (
@@ -30,8 +29,6 @@ namespace Weanime.View
                 WidthRequest = 960,
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
-            // The earlier Map is replaced here, and only this one is added to the page.
-            map = map2;
 
             var stack = new StackLayout { Spacing = 0 };
             stack.Children.Add(map);
